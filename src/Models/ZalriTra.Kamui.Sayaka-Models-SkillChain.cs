@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Linq;
+using ZalriTra.Kamui.Sayaka.Models;
+
+namespace ZalriTra.Kamui.Sayaka.Models
+{
+	using ZalriTra.Kamui.Sayaka;
+
+	internal class SkillChain : Skill
+    {
+        internal SkillChain(Resource equivarentResource, ICollection<AlternativeResource> alternativeResources)
+            : base(equivarentResource, alternativeResources)
+        {
+        }
+
+        /// <summary>
+        /// Alternatives whose resources are not in the dictionary are dropped without notice. If
+        /// the equivalent resource is not there, the whole skill becomes null.
+        /// </summary>
+        private static SkillChain GetSkillChain(ISkill skill, IDictionary<IResource, ResourceChain> resouceDictionary, AlternativeMethod alternativeMethod)
+        {
+            var alternatives = new List<AlternativeResource>();
+            foreach (var alt in skill.Alternatives)
+            {
+                ResourceChain chainedResource;
+                if (resouceDictionary.TryGetValue(alt.Resource, out chainedResource))
+                {
+                    alternatives.Add(new AlternativeResourceChain(chainedResource, alt));
+                }
+            }
+
+            if (skill is ISkillWithAlternativeMethod)
+            {
+                // Only the local copy of the parameter changes and it is not used after this, so
+                // this assignment has no effect on the result.
+                alternativeMethod = ((ISkillWithAlternativeMethod)skill).AlternativeMethod;
+            }
+
+            ResourceChain equivRes;
+            if (resouceDictionary.TryGetValue(skill.EquivalentResource, out equivRes))
+            {
+                return new SkillChain(equivRes, alternatives);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A null input gives an empty list; skills that could not be resolved are left out, so the
+        /// result can be shorter than the input.
+        /// </summary>
+        internal static IList<SkillChain> GetSkillChains(
+            IEnumerable<ISkill> skills,
+            IDictionary<IResource, ResourceChain> resouceDictionary,
+            AlternativeMethod alternativeMethod)
+        {
+            if (skills == null)
+            {
+                return new List<SkillChain>();
+            }
+
+            return new List<SkillChain>(skills
+                                            .Select(skl => GetSkillChain(skl, resouceDictionary, alternativeMethod))
+                                            .Where(skl => skl != null));
+        }
+    }
+
+    /// <summary>
+    /// Copies the priority and both ratios from the source but swaps in the chained resource.
+    /// </summary>
+    internal class AlternativeResourceChain : AlternativeResource
+    {
+        internal AlternativeResourceChain(Resource resource, IAlternativeResource source)
+            : base(resource, source.Priority, source.QtyRatio, source.DurationRatio)
+        {
+        }
+    }
+}
