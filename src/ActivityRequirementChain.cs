@@ -33,7 +33,7 @@ namespace ZalriTra.Kamui.Sayaka
             ResourceChain resource, IActivityRequirement requirement, ConvertFlag convertFlag, AlternativeGroup alternativeGroup)
             : base(
                   resource, requirement.ProType, requirement.IsBreakable, requirement.Quantity, requirement.Lead, requirement.Duration,
-                  alternativeGroup, decimal.MaxValue
+                  alternativeGroup, decimal.MaxValue, 0, ProfileLimit.None
               )
         {
             this.ConvertFlag = convertFlag;

@@ -8,7 +8,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
         /// <summary>
         /// グループの種類を取得します。
         /// </summary>
-        AlternativeGroupType AlternativeGroupType { get; }
+        AlternativeGroupType Type { get; }
 
         /// <summary>
         /// 連鎖した代替グループの場合の親の代替グループを取得します。

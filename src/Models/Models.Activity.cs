@@ -6,13 +6,13 @@ namespace ZalriTra.Kamui.Sayaka.Models
     {
         public Direction Direction { get; set; }
         public TimeSpan Duration { get; set; }
-        public ActivityResult ActivityResult { get; set; }
+        public IActivityResult ActivityResult { get; set; }
         public DateTime? CompulsoryStart { get; set; }
         public DateTime? CompulsoryFinish { get; set; }
         public DateTime? TargetStartEarly { get; set; }
         public DateTime? TargetFinishLate { get; set; }
         public int Priority { get; set; }
-        public IResource StartLimit { get; set; }
+        public ICalendar StartLimit { get; set; }
         public bool IsBottleneck { get; set; }
 
         public ICalendar Calendar { get; set; }

@@ -5,7 +5,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
     /// <summary>
     /// Immutable once built; From, To and Quantity have private setters.
     /// </summary>
-    public class Availability
+    public class Availability : IAvailability
     {
         public DateTime From { get; private set; }
         public DateTime To { get; private set; }

@@ -6,7 +6,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
 
     public class Calendar : ICalendar
     {
-        public IEnumerable<CalendarItem> CalendarItems { get; set; }
+        public IEnumerable<ICalendarItem> CalendarItems { get; set; }
 
 
         /// <summary>
@@ -17,13 +17,13 @@ namespace ZalriTra.Kamui.Sayaka.Models
             return string.Format("カレンダ：{0}", base.ToString());
         }
     }
-    public class CalendarItem
+    public class CalendarItem : ICalendarItem
     {
-        public DateTime DateFrom;
-        public DateTime DateTo;
-        public TimeSpan TimeFrom;
-        public TimeSpan TimeTo;
-        public DayOfWeek? Week;
+        public DateTime DateFrom { get; set; }
+        public DateTime DateTo { get; set; }
+        public TimeSpan TimeFrom { get; set; }
+        public TimeSpan TimeTo { get; set; }
+        public DayOfWeek? Week { get; set; }
 
         public override string ToString()
         {

@@ -7,10 +7,11 @@ namespace ZalriTra.Kamui.Sayaka.Models
         public IActivity PrecedingActivity { get; set; }
         public IActivity SucceedingActivity { get; set; }
         public ConstraintType ConstraintType { get; set; }
-        public TimeSpan? Duration { get; set; }
+        public TimeSpan Duration { get; set; }
+        public TimeSpan? MaxDuration { get; set; }
         public ICalendar Calendar { get; set; }
         public string FixedIntervalId { get; set; }
-        public ConstraintResult ConstraintResult { get; set; }
+        public IConstraintResult ConstraintResult { get; set; }
 
         /// <summary>
         /// Nested activities use their own ToString, which gives the type name unless they override

@@ -12,7 +12,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
 
         public ICalendar Calendar { get; set; }
 
-        public IEnumerable<Availability> Availabilities { get; set; }
+        public IEnumerable<IAvailability> Availabilities { get; set; }
 
         /// <summary>
         /// Error reported for this resource after analysis.

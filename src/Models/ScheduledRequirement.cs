@@ -21,7 +21,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
         /// <summary>
         /// 要求カムイ情報クラス
         /// </summary>
-        private Requirement KamuiRequirement { get; set; }
+        private ZalriTra.Kamui.Requirement KamuiRequirement { get; set; }
         /// <summary>
         /// 資源情報
         /// </summary>
@@ -55,7 +55,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
         /// </summary>
         /// <param name="kamuiRequirement">kamui要求情報クラス</param>
         /// <param name="resource">資源情報</param>
-        internal ScheduledRequirement(Requirement kamuiRequirement, IResource resource)
+        internal ScheduledRequirement(ZalriTra.Kamui.Requirement kamuiRequirement, IResource resource)
         {
             // The resource is passed in separately because callers hand over the chain's
             // BaseResource rather than the engine resource.

@@ -12,9 +12,9 @@ namespace ZalriTra.Kamui.Sayaka.Models
     /// <summary>
     /// 連鎖スキル
     /// </summary>
-    class SkillChain : Skill
+    class SkillChain : ZalriTra.Kamui.Skill
     {
-        internal SkillChain(Resource equivarentResource, ICollection<AlternativeResource> alternativeResources) : base(equivarentResource, alternativeResources)
+        internal SkillChain(ZalriTra.Kamui.Resource equivarentResource, ICollection<ZalriTra.Kamui.AlternativeResource> alternativeResources) : base(equivarentResource, alternativeResources)
         {
         }
 
@@ -29,7 +29,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
         {
             // Collects only alternatives whose resource appears in the dictionary; the rest are
             // skipped without error.
-            var alternativeResources = new List<AlternativeResource>();
+            var alternativeResources = new List<ZalriTra.Kamui.AlternativeResource>();
 
             // 代替資源の連鎖を求める
             foreach (var alternative in skill.Alternatives)
@@ -76,13 +76,13 @@ namespace ZalriTra.Kamui.Sayaka.Models
     /// <summary>
     /// 連鎖代替資源
     /// </summary>
-    class AlternativeResourceChain : AlternativeResource
+    class AlternativeResourceChain : ZalriTra.Kamui.AlternativeResource
     {
         /// <summary>
         /// Swaps the resource for its chain and copies priority, quantity ratio and duration ratio
         /// from the source alternative.
         /// </summary>
-        internal AlternativeResourceChain(Resource resource, IAlternativeResource source) : base(resource, source.Priority, source.QtyRatio, source.DurationRatio)
+        internal AlternativeResourceChain(ZalriTra.Kamui.Resource resource, IAlternativeResource source) : base(resource, source.Priority, source.QtyRatio, source.DurationRatio)
         {
         }
     }
