@@ -9,7 +9,7 @@ namespace ZalriTra.Kamui.Sayaka {
 
 	public class Scheduler : SayakaBase {
 
-		protected KamuiScheduler Kamui { get; private set; }
+		protected KamuiScheduler Kamui { get; set; }
 		private IList<ActivityChain> ActivityChains { get; set; } = new List<ActivityChain>();
 		private IList<ConstraintChain> ConstraintChains { get; set; } = new List<ConstraintChain>();
 		private IList<ResourceChain> ResourceChains { get; set; } = new List<ResourceChain>();
@@ -81,7 +81,7 @@ namespace ZalriTra.Kamui.Sayaka {
 		/// A setup manager takes precedence over the soft-logic engine. The plain engine is used
 		/// only when neither applies.
 		/// </summary>
-		protected void SetKamuiScheduler(DateTime start, DateTime finish, TimeSpan timeUnit, bool secure, bool stretchDelay) {
+		protected virtual void SetKamuiScheduler(DateTime start, DateTime finish, TimeSpan timeUnit, bool secure, bool stretchDelay) {
 			try {
 				if (SetupManager != null) {
 					Kamui = new KamuiSetupScheduler(start, finish, timeUnit, stretchDelay, LicenseKey, ProtectKey);
@@ -434,9 +434,9 @@ namespace ZalriTra.Kamui.Sayaka {
 		private void ConvertSayakaDataToKamui(KamuiScheduler scheduler) {
 			scheduler.SetResources(new List<Resource>(ResourceChains));
 
-			// NonUse entries are excluded, so constraints dropped as duplicates never reach the
-			// engine.
-			var activityAndGroupList = new List<Activity>(ActivityChains.Where(act => act.ConvertFlag == ConvertFlag.Original || act.ConvertFlag == ConvertFlag.Converted));
+			// Original members are represented by their group activity, and NonUse entries are
+			// excluded, so constraints dropped as duplicates never reach the engine.
+			var activityAndGroupList = new List<Activity>(ActivityChains.Where(act => act.ConvertFlag == ConvertFlag.NonConvert || act.ConvertFlag == ConvertFlag.Converted));
 			scheduler.SetActivities(activityAndGroupList);
 
 			// Constraints are repointed once more at the exact instances handed to SetActivities,
@@ -459,7 +459,7 @@ namespace ZalriTra.Kamui.Sayaka {
 					}
 				}
 			}
-			scheduler.SetConstraints(new List<Constraint>(ConstraintChains.Where(con => con.ConvertFlag == ConvertFlag.Original || con.ConvertFlag == ConvertFlag.Converted)));
+			scheduler.SetConstraints(new List<Constraint>(ConstraintChains.Where(con => con.ConvertFlag == ConvertFlag.NonConvert || con.ConvertFlag == ConvertFlag.Converted)));
 			scheduler.SetSkills(new List<Skill>(SkillChains));
 			if (scheduler is KamuiSetupScheduler) {
 				(scheduler as KamuiSetupScheduler).SetSetupManager(BuildSetupManager());

@@ -71,7 +71,7 @@ namespace ZalriTra.Kamui.Sayaka.Exceptions
             {
                 // Finds the chain the engine reported with == and passes its BaseActivity, so the
                 // caller sees its own activity; the engine exception becomes the inner exception.
-                throw new MultipleWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e.Activity).BaseActivity, kamuiException.Message, kamuiException);
+                throw new MultipleWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
             else if (kamuiException is SkillMasterNotFoundException e1)
             {
@@ -79,19 +79,19 @@ namespace ZalriTra.Kamui.Sayaka.Exceptions
                 // in its own chain list.
                 var activityChain = activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e1.Activity);
                 var resourceChain = resourceChains.FirstOrDefault(sayakaResource => sayakaResource == e1.Requirement.Resource);
-                throw new SkillMasterNotExistsException(activityChain.BaseActivity, resourceChain.BaseResource, kamuiException.Message, kamuiException);
+                throw new SkillMasterNotExistsException(activityChain?.BaseActivity, resourceChain?.BaseResource, kamuiException.Message, kamuiException);
             }
             else if (kamuiException is SkillAndWorkContentsRequirementsException e2)
             {
-                throw new SkillAndWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e2.Activity).BaseActivity, kamuiException.Message, kamuiException);
+                throw new SkillAndWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e2.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
             else if (kamuiException is WorkContentsAndTotalRequirementException e3)
             {
-                throw new WorkContentsAndTotalRequirementFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e3.Activity).BaseActivity, kamuiException.Message, kamuiException);
+                throw new WorkContentsAndTotalRequirementFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e3.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
             else if (kamuiException is WorkContentsAndSplitException e4)
             {
-                throw new WorkContentsAndSplitFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e4.Activity).BaseActivity, kamuiException.Message, kamuiException);
+                throw new WorkContentsAndSplitFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e4.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
             else if(kamuiException is LicenseException)
             {
