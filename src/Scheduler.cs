@@ -138,7 +138,7 @@ namespace ZalriTra.Kamui.Sayaka {
 						alternateGroupCriteriaDictionary.Add(
 							alternateGroup.Key,
 							new AlternativeGroupCriteria(
-								alterenativeResources.Select<IResource, Resource>(res => resourceChainDictionary[res]).ToList()));
+								(alterenativeResources ?? Enumerable.Empty<IResource>()).Select<IResource, Resource>(res => resourceChainDictionary[res]).ToList()));
 					}
 					return alternateGroupCriteriaDictionary;
 				}

@@ -295,7 +295,7 @@ namespace ZalriTra.Kamui
         {
             AlternativeGroupCriteria criteria = null;
             return requirement.AlternativeGroup != null && AlternativeGroupDictionary != null
-                && AlternativeGroupDictionary.TryGetValue(requirement.AlternativeGroup.Core, out criteria) ? criteria : null;
+                && AlternativeGroupDictionary.TryGetValue(requirement.AlternativeGroup.Core, out criteria) && criteria.Resources.Any() ? criteria : null;
         }
 
         private Skill SkillOf(Resource resource)
