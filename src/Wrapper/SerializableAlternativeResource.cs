@@ -23,7 +23,7 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
             Resource = resource;
             Priority = source.Priority;
             DurationRatio = source.DurationRatio;
-            QuantityRatio = source.DurationRatio;
+            QuantityRatio = source.QtyRatio;
         }
     }
 }
