@@ -141,6 +141,7 @@ namespace ZalriTra.Kamui.Sayaka
             this.CompulsoryFinish = activity.CompulsoryFinish;
             this.TargetStartEarly = activity.TargetStartEarly;
             this.TargetFinishLate = activity.TargetFinishLate;
+            this.LimitType = activity.LimitType;
             this.OverloadPlacement = activity.OverloadPlacement;
             this.AlternativePattern = activity.AlternativePattern;
 
@@ -177,6 +178,7 @@ namespace ZalriTra.Kamui.Sayaka
             this.CompulsoryFinish = fixedIntervalIDInformation.CompulsoryFinish;
             this.TargetStartEarly = fixedIntervalIDInformation.TargetStartEarly;
             this.TargetFinishLate = fixedIntervalIDInformation.TargetFinishLate;
+            this.LimitType = activity.LimitType;
             this.OverloadPlacement = activity.OverloadPlacement;
             this.AlternativePattern = activity.AlternativePattern;
 

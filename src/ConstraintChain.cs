@@ -44,6 +44,7 @@ namespace ZalriTra.Kamui.Sayaka
             this.FixedIntervalId = fixedIntervalGroup.Id;
             this.IsPrecedingGroup = isPredecedingGroup;
             this.IsSucceedingGroup = !isPredecedingGroup;
+            this.BaseConstraint = source.BaseConstraint;
 
             this.MaxDuration = source.MaxDuration;
         }

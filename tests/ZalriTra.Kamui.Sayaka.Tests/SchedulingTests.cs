@@ -92,10 +92,12 @@ namespace SayakaTests
             b = plan.Activity(2, direction: Direction.Backward);
             a.TargetStartEarly = At(0, 16);
             var cut = plan.Link(a, b);
+            // B heads a fixed-interval group, so the cut constraint also stands redirected to the group.
+            plan.Link(b, plan.Activity(1, direction: Direction.Backward), 0, "G");
             plan.Run(ScheduleDirection.ActivityDirectionCut, days: 1);
             Assert.Equal(ConstraintStatus.VoidDirection, cut.ConstraintResult.Status);
-            // Without the constraint B finishes at the end of the day although A comes last.
-            Assert.Equal((At(0, 16), At(0, 15)), (a.ActivityResult.ScheduledStart, b.ActivityResult.ScheduledStart));
+            // Without the constraint B's group finishes at the end of the day although A comes last.
+            Assert.Equal((At(0, 16), At(0, 14)), (a.ActivityResult.ScheduledStart, b.ActivityResult.ScheduledStart));
 
             plan = new TestPlan();
             var before = plan.Activity(1);
@@ -129,6 +131,16 @@ namespace SayakaTests
 
             var loose = OverBooked(LimitPattern.ResourceLimitLogicLoose);
             Assert.Equal((At(0, 8), ScheduleStatus.Overloaded), (loose.Second.ActivityResult.ScheduledStart, loose.Second.ActivityResult.Status));
+
+            // A fixed-interval group keeps its members' limit pattern.
+            var plan = new TestPlan();
+            var machine = plan.Resource(1);
+            var head = plan.Activity(1);
+            plan.Need(plan.Activity(8, -1), machine);
+            plan.Need(head, machine);
+            plan.Link(head, plan.Activity(1), 0, "G");
+            plan.Run(limit: LimitPattern.ResourceLimitLogicLoose, days: 1);
+            Assert.Equal((At(0, 8), ScheduleStatus.Overloaded), (head.ActivityResult.ScheduledStart, head.ActivityResult.Status));
 
             // Minimum overload places both at once, finishing at the horizon's last working hour.
             var minimum = OverBooked(LimitPattern.TimeLimitOverloadMinimum);
