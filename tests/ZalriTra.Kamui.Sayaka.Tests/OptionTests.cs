@@ -55,6 +55,32 @@ namespace SayakaTests
             Assert.Equal((activity, skill), (refused.Activity, refused.Resource));
         }
 
+        private static TestPlan WorkContents(out Activity activity)
+        {
+            var plan = new TestPlan();
+            activity = plan.Activity(1);
+            plan.Need(activity, plan.Resource(1, type: ResType.WorkContents));
+            return plan;
+        }
+
+        [Fact]
+        public void WorkContentsRulesNameTheCallersActivity()
+        {
+            var plan = WorkContents(out var activity);
+            plan.Need(activity, plan.Resource(1, type: ResType.WorkContents));
+            Assert.Same(activity, Assert.Throws<MultipleWorkContentsRequirementsFoundException>(() => plan.Run()).Activity);
+
+            plan = WorkContents(out activity);
+            var skill = plan.Resource(1, type: ResType.Skill);
+            plan.Skills.Add(new Skill(skill, new AlternativeResource[0]));
+            plan.Need(activity, skill);
+            Assert.Same(activity, Assert.Throws<SkillAndWorkContentsRequirementsFoundException>(() => plan.Run()).Activity);
+
+            plan = WorkContents(out activity);
+            plan.Need(activity, plan.Resource(1)).ProType = RequirementProfile.Regular;
+            Assert.Same(activity, Assert.Throws<WorkContentsAndTotalRequirementFoundException>(() => plan.Run()).Activity);
+        }
+
         [Fact]
         public void AlternateGroupMovesTogetherToACommonAlternative()
         {
