@@ -230,10 +230,12 @@ namespace ZalriTra.Kamui
             foreach (var unit in units)
             {
                 var options = Options(unit.ToList(), analyzed, start, own);
-                var fitting = options.Where(opt => Fits(Uses(activity, start, Math.Max(ratio, opt.Max(alt => alt.DurationRatio)), opt))).ToList();
-                var equalize = !own && unit.Count() == 1 && unit.First().Resource.ResType == ResourceType.EqualizedSkill && start >= equalizeStart && start < equalizeFinish;
-                var pick = (equalize ? fitting.OrderByDescending(opt => Remaining(activity, start, ratio, opt)) : (IEnumerable<List<Choice>>)fitting).FirstOrDefault()
-                    ?? options.First();
+                var fitting = options.Where(opt => Fits(Uses(activity, start, Math.Max(ratio, opt.Max(alt => alt.DurationRatio)), opt)));
+                if (!own && unit.Count() == 1 && Equalizes(unit.First(), start))
+                {
+                    fitting = fitting.OrderByDescending(opt => Remaining(activity, start, ratio, opt));
+                }
+                var pick = fitting.FirstOrDefault() ?? options.First();
                 chosen.AddRange(pick);
                 ratio = Math.Max(ratio, pick.Max(alt => alt.DurationRatio));
             }
@@ -282,13 +284,21 @@ namespace ZalriTra.Kamui
             var alternate = pattern == AlternativePattern.Alternative
                 || pattern == AlternativePattern.ForwardAlternativeBackwardDelay && forward
                 || pattern == AlternativePattern.BackwardAlternativeForwardDelay && !forward
-                || requirement.Resource.ResType == ResourceType.EqualizedSkill && start >= equalizeStart && start < equalizeFinish;
+                || Equalizes(requirement, start);
             if (!own && alternate && IsSkill(requirement.Resource))
             {
                 options.AddRange(SkillOf(requirement.Resource).Alternatives.OrderBy(alt => alt.Priority)
                     .Select(alt => new List<Choice> { (requirement, alt.Resource, alt.QtyRatio, alt.DurationRatio) }));
             }
             return options;
+        }
+
+        /// <summary>
+        /// Inside the equalize window an EqualizedSkill requirement takes the fitting resource with the most remaining quantity.
+        /// </summary>
+        private bool Equalizes(Requirement requirement, DateTime start)
+        {
+            return requirement.Resource.ResType == ResourceType.EqualizedSkill && start >= equalizeStart && start < equalizeFinish;
         }
 
         private AlternativeGroupCriteria Criteria(Requirement requirement)
