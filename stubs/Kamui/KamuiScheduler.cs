@@ -91,6 +91,7 @@ namespace ZalriTra.Kamui
                 res.EarlyStart = finish == null || finish > Range.Finish ? null : start;
                 res.EarlyFinish = res.EarlyStart == null ? null : finish;
             }
+            var anchored = Activities.Where(act => act.Direction == Direction.Backward).SelectMany(act => Reach(act).Append(act)).ToHashSet();
             foreach (var act in Enumerable.Reverse(order))
             {
                 var res = results[act];
@@ -99,7 +100,7 @@ namespace ZalriTra.Kamui
                 {
                     finish = Earlier(finish, FinishBound(con, results[con.SucceedingActivity].LateStart, results[con.SucceedingActivity].LateFinish));
                 }
-                if (finish == null && act.Direction == Direction.Backward)
+                if (finish == null && anchored.Contains(act))
                 {
                     finish = Range.Finish;
                 }

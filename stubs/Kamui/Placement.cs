@@ -102,12 +102,12 @@ namespace ZalriTra.Kamui
         }
 
         /// <summary>
-        /// A forward activity waits for its predecessors, a backward one for its successors.
+        /// A forward activity waits for its predecessors, a backward one for its backward successors.
         /// </summary>
         private IEnumerable<Activity> Needed(AnalyzedActivity analyzed)
         {
             return analyzed.AnalyzedDirection == Direction.Backward
-                ? OutOf(analyzed.BaseActivity).Select(con => con.SucceedingActivity)
+                ? OutOf(analyzed.BaseActivity).Select(con => con.SucceedingActivity).Where(act => act.Direction == Direction.Backward)
                 : Into(analyzed.BaseActivity).Select(con => con.PrecedingActivity);
         }
 
@@ -117,7 +117,7 @@ namespace ZalriTra.Kamui
             var calendar = CalendarOf(activity);
             var backward = analyzed.AnalyzedDirection == Direction.Backward;
             var soft = this is KamuiSoftLogicScheduler;
-            var earliest = Later(TimeNow, activity.TargetStartEarly);
+            DateTime? after = TimeNow;
             var lateFinish = Earlier(activity.CompulsoryFinish, activity.TargetFinishLate);
             DateTime? lastStart = null;
             DateTime? firstFinish = null;
@@ -125,13 +125,14 @@ namespace ZalriTra.Kamui
             foreach (var con in Into(activity).Where(con => placed.ContainsKey(con.PrecedingActivity)))
             {
                 var preceding = placed[con.PrecedingActivity];
-                earliest = Later(earliest, StartBound(con, preceding.Start, preceding.Finish));
+                after = Later(after, StartBound(con, preceding.Start, preceding.Finish));
                 if (soft && !backward && con.MaxDuration != null)
                 {
                     softConstraints.Add(con);
                     lastStart = Earlier(lastStart, StartBound(con, preceding.Start, preceding.Finish, con.MaxDuration));
                 }
             }
+            var earliest = Later(after, activity.TargetStartEarly);
             foreach (var con in OutOf(activity).Where(con => placed.ContainsKey(con.SucceedingActivity)))
             {
                 var succeeding = placed[con.SucceedingActivity];
@@ -142,9 +143,9 @@ namespace ZalriTra.Kamui
                     firstFinish = Later(firstFinish, FinishBound(con, succeeding.Start, succeeding.Finish, con.MaxDuration));
                 }
             }
-            var latestStart = calendar.AddDate(Earlier(lateFinish, Range.Finish), -activity.Duration);
+            var latestStart = calendar.AddDate(Earlier(Earlier(lateFinish, analyzed.LateFinish), Range.Finish), -activity.Duration);
             var precedence = backward
-                ? (latestStart == null ? null : Range.SlotStart(Range.ConvDate2Index(latestStart.Value)))
+                ? (latestStart == null ? null : PushOpen(calendar, Later(Range.SlotStart(Range.ConvDate2Index(latestStart.Value)), after)))
                 : PushOpen(calendar, earliest);
             if (precedence == null)
             {
@@ -159,14 +160,14 @@ namespace ZalriTra.Kamui
             }
             else if (activity.LimitType != LimitType.TimeLimitOverload)
             {
-                plan = Search(analyzed, precedence.Value, lastStart, firstFinish);
+                plan = Search(analyzed, precedence.Value, after, lastStart, firstFinish);
                 if (plan == null && softConstraints.Any())
                 {
                     if (((KamuiSoftLogicScheduler)this).Secure)
                     {
                         return Commit(analyzed, Build(analyzed, precedence.Value, true), precedence, lateFinish);
                     }
-                    plan = Search(analyzed, precedence.Value, null, null);
+                    plan = Search(analyzed, precedence.Value, after, null, null);
                     foreach (var result in AnalyzedConstraints.Where(res => plan != null && softConstraints.Contains(res.BaseConstraint)))
                     {
                         result.Status = ConstraintStatus.DanglingProhibition;
@@ -187,13 +188,14 @@ namespace ZalriTra.Kamui
         }
 
         /// <summary>
-        /// Steps slot by slot away from the precedence position and returns the first plan that fits.
+        /// Steps slot by slot away from the precedence position, never before the placed predecessors allow,
+        /// and returns the first plan that fits.
         /// </summary>
-        private Plan Search(AnalyzedActivity analyzed, DateTime precedence, DateTime? lastStart, DateTime? firstFinish)
+        private Plan Search(AnalyzedActivity analyzed, DateTime precedence, DateTime? after, DateTime? lastStart, DateTime? firstFinish)
         {
             var calendar = CalendarOf(analyzed.BaseActivity);
             var step = analyzed.AnalyzedDirection == Direction.Backward ? -1 : 1;
-            for (var index = Range.ConvDate2Index(precedence); index >= 0 && index < Range.Length && Range.SlotStart(index) >= TimeNow; index += step)
+            for (var index = Range.ConvDate2Index(precedence); index >= 0 && index < Range.Length && Range.SlotStart(index) >= after; index += step)
             {
                 if (Range.SlotStart(index) > lastStart)
                 {

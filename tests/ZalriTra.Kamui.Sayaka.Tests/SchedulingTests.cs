@@ -108,6 +108,8 @@ namespace SayakaTests
             plan.Link(bottleneck, after);
             plan.Run(ScheduleDirection.BottleneckForward);
             Assert.Equal((Direction.Backward, Direction.Forward), (before.ActivityResult.AnalyzedDirection, after.ActivityResult.AnalyzedDirection));
+            // The bottleneck leaves room at the horizon's end for what follows it, and what precedes it finishes before it.
+            Assert.Equal((At(4, 14), At(4, 15), At(4, 16)), (before.ActivityResult.ScheduledStart, bottleneck.ActivityResult.ScheduledStart, after.ActivityResult.ScheduledStart));
         }
     
         private static (TestPlan Plan, Activity First, Activity Second, Resource Machine) OverBooked(LimitPattern limit)
