@@ -57,7 +57,7 @@ namespace ZalriTra.Kamui.Sayaka
                     // From and To are clamped to the range; To is exclusive. With 1-hour units,
                     // From at index 2 and To at index 5 add the quantity to slots 2, 3 and 4.
                     var start = Math.Max(timeRange.ConvDate2Index(available.From), 0);
-                    var end = Math.Min(timeRange.ConvDate2Index(available.To), timeRange.Length - 1);
+                    var end = Math.Min(timeRange.ConvDate2Index(available.To), timeRange.Length);
                     for (var index = start; index < end; index++)
                     {
                         // Overlapping availabilities add up, so two periods of 1 on the same slot

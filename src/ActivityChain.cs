@@ -159,6 +159,9 @@ namespace ZalriTra.Kamui.Sayaka
             this.Requirements = activity.Requirements;
 
             this.MaximumSplits = activity.MaximumSplits;
+            this.MaximumElapse = activity.MaximumElapse;
+            this.ShortestSplits = activity.ShortestSplits;
+            this.MaximumInterval = activity.MaximumInterval;
         }
 
         /// <summary>

@@ -90,17 +90,17 @@ namespace ZalriTra.Kamui.Sayaka
                             if (wCongoErlStrtDate != null)
                             {
                                 intervalActDt.EarlyStart = wCongoErlStrtDate;
-                            }
 
-                            //Back array for earlyfinish  (similar to earlystart)
-                            DateTime wCgErlStart = (DateTime)wCongoErlStrtDate;
+                                //Back array for earlyfinish  (similar to earlystart)
+                                DateTime wCgErlStart = (DateTime)wCongoErlStrtDate;
 
-                            DateTime? wCongoErlFinDate =
-                                frActDt.Workability.AddDate(wCgErlStart, intervalActDt.Duration);
+                                DateTime? wCongoErlFinDate =
+                                    frActDt.Workability.AddDate(wCgErlStart, intervalActDt.Duration);
 
-                            if (wCongoErlFinDate != null)
-                            {
-                                intervalActDt.EarlyFinish = wCongoErlFinDate;
+                                if (wCongoErlFinDate != null)
+                                {
+                                    intervalActDt.EarlyFinish = wCongoErlFinDate;
+                                }
                             }
                         }
                     }
@@ -117,16 +117,16 @@ namespace ZalriTra.Kamui.Sayaka
                             if (wCongolateStrtDate != null)
                             {
                                 intervalActDt.LateStart = wCongolateStrtDate;
-                            }
 
-                            //Back array for latefinish (similar to earlyfinish)
-                            DateTime wCglateStart = (DateTime)wCongolateStrtDate;
-                            DateTime? wCglateFinDate =
-                                frActDt.Workability.AddDate(wCglateStart, intervalActDt.Duration);
+                                //Back array for latefinish (similar to earlyfinish)
+                                DateTime wCglateStart = (DateTime)wCongolateStrtDate;
+                                DateTime? wCglateFinDate =
+                                    frActDt.Workability.AddDate(wCglateStart, intervalActDt.Duration);
 
-                            if (wCglateFinDate != null)
-                            {
-                                intervalActDt.LateFinish = wCglateFinDate;
+                                if (wCglateFinDate != null)
+                                {
+                                    intervalActDt.LateFinish = wCglateFinDate;
+                                }
                             }
                         }
                     }
@@ -138,9 +138,9 @@ namespace ZalriTra.Kamui.Sayaka
             {
                 foreach (ConstraintBase Con in Scheduler.Constraints)
                 {
-                    // Links are matched only by preceding item number, so every engine link from
-                    // that item passes its status on, and the last one wins.
-                    if (frCon.PrecedingActivityNo != Con.BasePrecedingActivity.ActivityNo)
+                    // Links are matched by their preceding and succeeding item numbers.
+                    if (frCon.PrecedingActivityNo != Con.BasePrecedingActivity.ActivityNo
+                        || frCon.SucceedingActivityNo != Con.BaseSucceedingActivity.ActivityNo)
                     {
                         continue;
                     }

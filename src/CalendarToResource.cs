@@ -161,7 +161,8 @@ namespace ZalriTra.Kamui.Sayaka
 								// スケジューリング開始時刻と、カレンダーの開始時刻を比較して、大きい方を採用する
 								DateTime date_from = ConvDateFrom(cd.DateFrom, scheduler);
 
-								if (ln[i] >= date_from && ln[i] <= cd.DateTo)
+								// DateTo is a day: every slot of that day is covered.
+								if (ln[i] >= date_from && ln[i].Date <= cd.DateTo)
 								{
 									if (cd.Week != null)
 									{

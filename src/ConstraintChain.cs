@@ -45,6 +45,7 @@ namespace ZalriTra.Kamui.Sayaka
             this.IsPrecedingGroup = isPredecedingGroup;
             this.IsSucceedingGroup = !isPredecedingGroup;
             this.BaseConstraint = source.BaseConstraint;
+            this.Requirements = source.Requirements;
 
             this.MaxDuration = source.MaxDuration;
         }
@@ -81,7 +82,8 @@ namespace ZalriTra.Kamui.Sayaka
             }
         }
         /// <summary>
-        /// Plain copy with a new flag. The two items at its ends are shared, not copied.
+        /// Plain copy with a new flag. The two items at its ends and the requirements are shared,
+        /// not copied.
         /// </summary>
         internal ConstraintChain(ConstraintChain source, ConvertFlag convertFlag)
             : base(source.PrecedingActivity, source.SucceedingActivity)
@@ -94,6 +96,7 @@ namespace ZalriTra.Kamui.Sayaka
             this.IsSucceedingGroup = source.IsSucceedingGroup;
             this.FixedIntervalDuration = source.FixedIntervalDuration;
             this.BaseConstraint = source.BaseConstraint;
+            this.Requirements = source.Requirements;
 
             this.MaxDuration = source.MaxDuration;
 

@@ -23,6 +23,8 @@ namespace ZalriTra.Kamui.Sayaka
         /// <param name="dataConvert">Input data converted from Reception Data</param>
         internal ConvErrCode ConvStartReq(TimeSpan TUnit, DataConvert dataConvert)
         {
+            // Set when any restricted item names a resource that does not exist.
+            var missing = false;
             //Conversion necessity check of start restricted activity
             //(Whether target resource exists or not)
             foreach (var frAct in dataConvert.ListFrActDt)
@@ -32,8 +34,7 @@ namespace ZalriTra.Kamui.Sayaka
                 if (frAct.StartLimit == StartLimit.LimitStart &&
                     frAct.StartLimitResCode != "")
                 {
-                    // This flag is reset for every restricted item and read after the loop, so the
-                    // result shows only whether the last restricted item found its resource.
+                    // This flag is reset for every restricted item.
                     StartResCode = false;
                     //Add error resource for start restricted resource
                     //(Output warning)
@@ -64,12 +65,14 @@ namespace ZalriTra.Kamui.Sayaka
                             Breakability = Breakability.NonBreakable
                         });
                     }
+                    else
+                    {
+                        missing = true;
+                    }
                 }
             }
 
-            // When no item is restricted, the flag keeps its value from any earlier call, so a
-            // fresh instance returns the warning.
-            if (StartResCode)
+            if (!missing)
             {
                 return ConvErrCode.ConvNoError;
             }

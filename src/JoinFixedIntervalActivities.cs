@@ -310,6 +310,7 @@ namespace ZalriTra.Kamui.Sayaka
                                     TargetStartEarly = FixNo.TargetStartEarly,
                                     TargetFinishLate = FixNo.TargetFinishLate,
                                     Priority = FixNo.Priority,
+                                    Direction = FixNo.Direction,
                                     StartLimit = FixNo.StartLimit,
                                     Bottleneck = FixNo.Bottleneck,
                                     ConvFlag = ConvFlag.ConvertedData
@@ -603,8 +604,7 @@ namespace ZalriTra.Kamui.Sayaka
                     ConDt.FixedIntervalDuration = leadTime;
                     // The running total is passed by value, so each branch continues from its own
                     // offset.
-                    leadTime = leadTime + (TimeSpan)ConDt.Duration;
-                    SuccCons(ConDt.SucceedingActivity, leadTime, dataConvert);
+                    SuccCons(ConDt.SucceedingActivity, leadTime + (TimeSpan)ConDt.Duration, dataConvert);
                 }
             }
         }

@@ -81,12 +81,15 @@ namespace ZalriTra.Kamui.Sayaka
 
                         intAct.ScheduledStart = wCongoAcWkSt;
 
-                        // When the calendar returns no start date, this cast throws.
-                        DateTime wCgAcWkSt = (DateTime)wCongoAcWkSt;
-                        DateTime? wCgAcWkFn =
-                            frAct.Workability.AddDate(wCgAcWkSt, intAct.Duration);
+                        // When the calendar returns no start date, the finish is left unset.
+                        if (wCongoAcWkSt != null)
+                        {
+                            DateTime wCgAcWkSt = (DateTime)wCongoAcWkSt;
+                            DateTime? wCgAcWkFn =
+                                frAct.Workability.AddDate(wCgAcWkSt, intAct.Duration);
 
-                        intAct.ScheduledFinish = wCgAcWkFn;
+                            intAct.ScheduledFinish = wCgAcWkFn;
+                        }
                     }
                 }
             }

@@ -44,6 +44,15 @@ namespace SayakaTests
             Assert.Equal((At(0, 10), TimeSpan.FromHours(2), TimeSpan.Zero), (a.ActivityResult.LateStart, a.ActivityResult.TotalFloat, a.ActivityResult.FreeFloat));
             Assert.Null(c.ActivityResult.TotalFloat);
             Assert.Equal(ConstraintStatus.Empty, plan.Constraints[0].ConstraintResult.Status);
+
+            // An availability that runs past the horizon covers its last slot too.
+            plan = new TestPlan();
+            var night = plan.Resource(1);
+            var last = plan.Activity(1);
+            night.Calendar = last.Calendar = null;
+            plan.Need(last, night);
+            plan.Run(ScheduleDirection.Backward, days: 1);
+            Assert.Equal(At(0, 23), last.ActivityResult.ScheduledStart);
         }
 
         [Fact]
@@ -73,6 +82,15 @@ namespace SayakaTests
             Assert.Equal((At(0, 13), At(0, 14)), (tail.ActivityResult.ScheduledStart, tail.ActivityResult.ScheduledFinish));
             Assert.Equal(At(0, 11), tail.ActivityResult.EarlyStart);
             Assert.Equal((At(0, 14), At(0, 15)), (next.ActivityResult.ScheduledStart, next.ActivityResult.ScheduledFinish));
+
+            // A lag on a calendar counts working time, also once the link is redirected to the group.
+            plan = new TestPlan();
+            var first = plan.Activity(2);
+            head = plan.Activity(1);
+            plan.Link(head, plan.Activity(1), 0, "G");
+            plan.Link(first, head, 3).Calendar = plan.Calendar;
+            plan.Run();
+            Assert.Equal(At(0, 14), head.ActivityResult.ScheduledStart);
         }
 
         [Fact]
