@@ -163,6 +163,13 @@ namespace ZalriTra.Kamui.Sayaka.Exceptions
         /// <param name="message">例外メッセージ</param>
         /// <param name="innerException">内部例外</param>
         internal SchedulingSpanInvalidException(string message, Exception innerException) : base(message, innerException) { return; }
+
+        /// <summary>
+        /// 初期化
+        /// </summary>
+        /// <param name="info">情報</param>
+        /// <param name="context">コンテキスト</param>
+        public SchedulingSpanInvalidException(SerializationInfo info, StreamingContext context) : base(info, context) { return; }
     }
     #endregion
 }

@@ -13,5 +13,12 @@ namespace ZalriTra.Kamui.Sayaka.Exceptions
             : base(message, innerException)
         {
         }
+
+        public SchedulingSpanInvalidException(
+          System.Runtime.Serialization.SerializationInfo info,
+          System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
     }
 }

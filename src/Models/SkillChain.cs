@@ -14,8 +14,9 @@ namespace ZalriTra.Kamui.Sayaka.Models
     /// </summary>
     class SkillChain : ZalriTra.Kamui.Skill
     {
-        internal SkillChain(ZalriTra.Kamui.Resource equivarentResource, ICollection<ZalriTra.Kamui.AlternativeResource> alternativeResources) : base(equivarentResource, alternativeResources)
+        internal SkillChain(ZalriTra.Kamui.Resource equivarentResource, ICollection<ZalriTra.Kamui.AlternativeResource> alternativeResources, AlternativeMethod alternativeMethod) : base(equivarentResource, alternativeResources)
         {
+            AlternativePattern = ConvertUtilities.ConvertSchedulePattern(alternativeMethod);
         }
 
         /// <summary>
@@ -55,7 +56,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
             // found.
             if (resouceDictionary.TryGetValue(skill.EquivalentResource, out equivalentResource))
             {
-                return new SkillChain(equivalentResource, alternativeResources);
+                return new SkillChain(equivalentResource, alternativeResources, alternativeMethod);
             }
 
             return null;

@@ -8,9 +8,10 @@ namespace ZalriTra.Kamui.Sayaka.Models
 
 	internal class SkillChain : Skill
     {
-        internal SkillChain(Resource equivarentResource, ICollection<AlternativeResource> alternativeResources)
+        internal SkillChain(Resource equivarentResource, ICollection<AlternativeResource> alternativeResources, AlternativeMethod alternativeMethod)
             : base(equivarentResource, alternativeResources)
         {
+            AlternativePattern = ConvertUtilities.ConvertSchedulePattern(alternativeMethod);
         }
 
         /// <summary>
@@ -31,15 +32,14 @@ namespace ZalriTra.Kamui.Sayaka.Models
 
             if (skill is ISkillWithAlternativeMethod)
             {
-                // Only the local copy of the parameter changes and it is not used after this, so
-                // this assignment has no effect on the result.
+                // The skill's own method replaces the caller's and goes to the chain below.
                 alternativeMethod = ((ISkillWithAlternativeMethod)skill).AlternativeMethod;
             }
 
             ResourceChain equivRes;
             if (resouceDictionary.TryGetValue(skill.EquivalentResource, out equivRes))
             {
-                return new SkillChain(equivRes, alternatives);
+                return new SkillChain(equivRes, alternatives, alternativeMethod);
             }
             return null;
         }

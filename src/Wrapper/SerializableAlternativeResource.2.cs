@@ -45,7 +45,7 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
             // Priority and the ratios are copied from the source at construction.
             this.Priority = source.Priority;
             this.DurationRatio = source.DurationRatio;
-            this.QuantityRatio = source.DurationRatio;
+            this.QuantityRatio = source.QtyRatio;
         }
         #endregion
     }

@@ -104,6 +104,8 @@ namespace ZalriTra.Kamui
     {
         internal Resource EquivalentResource { get; }
         internal ICollection<AlternativeResource> Alternatives { get; }
+        /// <summary>Null = the activity's pattern.</summary>
+        protected internal AlternativePattern? AlternativePattern { get; set; }
 
         protected Skill(Resource equivalentResource, ICollection<AlternativeResource> alternatives)
         {

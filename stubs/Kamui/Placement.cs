@@ -281,7 +281,7 @@ namespace ZalriTra.Kamui
             }
             var requirement = unit.First();
             var options = new List<List<Choice>> { ownOption };
-            var pattern = analyzed.BaseActivity.AlternativePattern;
+            var pattern = SkillOf(requirement.Resource)?.AlternativePattern ?? analyzed.BaseActivity.AlternativePattern;
             var forward = analyzed.AnalyzedDirection != Direction.Backward;
             var alternate = pattern == AlternativePattern.Alternative
                 || pattern == AlternativePattern.ForwardAlternativeBackwardDelay && forward

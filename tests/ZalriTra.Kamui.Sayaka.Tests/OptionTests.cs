@@ -17,12 +17,19 @@ namespace SayakaTests
 {
     public class OptionTests
     {
-        private static (TestPlan Plan, Activity Second, Resource Alternative) BusySkill(AlternativeMethod method)
+        private class SkillWithMethod : Skill, ISkillWithAlternativeMethod
+        {
+            public SkillWithMethod(IResource resource, IEnumerable<AlternativeResource> alternatives) : base(resource, alternatives) { }
+            public AlternativeMethod AlternativeMethod { get; set; }
+        }
+
+        private static (TestPlan Plan, Activity Second, Resource Alternative) BusySkill(AlternativeMethod method, AlternativeMethod? own = null)
         {
             var plan = new TestPlan();
             var skill = plan.Resource(1, type: ResType.Skill);
             var alternative = plan.Resource(2);
-            plan.Skills.Add(new Skill(skill, new[] { new AlternativeResource(alternative, 1, 2, 1.5m) }));
+            var alternatives = new[] { new AlternativeResource(alternative, 1, 2, 1.5m) };
+            plan.Skills.Add(own == null ? new Skill(skill, alternatives) : new SkillWithMethod(skill, alternatives) { AlternativeMethod = own.Value });
             var first = plan.Activity(2, 1);
             var second = plan.Activity(2, 2);
             plan.Need(first, skill);
@@ -41,6 +48,10 @@ namespace SayakaTests
 
             (_, second, _) = BusySkill(AlternativeMethod.DelaySchedule);
             Assert.Equal((At(0, 10), At(0, 12)), (second.ActivityResult.ScheduledStart, second.ActivityResult.ScheduledFinish));
+
+            // A skill's own method takes the place of the run's.
+            (_, second, alternative) = BusySkill(AlternativeMethod.NonAlternativeSchedule, AlternativeMethod.AlternativeSchedule);
+            Assert.Same(alternative, second.ActivityResult.ScheduledRequirements.Single().Resource);
         }
 
         [Fact]
