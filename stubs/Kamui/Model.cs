@@ -104,8 +104,7 @@ namespace ZalriTra.Kamui
     {
         internal Resource EquivalentResource { get; }
         internal ICollection<AlternativeResource> Alternatives { get; }
-        /// <summary>Null = the activity's pattern.</summary>
-        protected internal AlternativePattern? AlternativePattern { get; set; }
+        protected internal AlternativePattern AlternativePattern { get; set; }
 
         protected Skill(Resource equivalentResource, ICollection<AlternativeResource> alternatives)
         {
