@@ -119,7 +119,7 @@ namespace ZalriTra.Kamui.Sayaka {
 					var alternateGroupCriteriaDictionary = new Dictionary<object, AlternativeGroupCriteria>();
 					foreach (var alternateGroup in alternateGroupLookup) {
 						var resources = alternateGroup.Select(req => req.Resource).Distinct();
-						IEnumerable<IResource> alterenativeResources = null;
+						IEnumerable<IResource> alternativeResources = null;
 						foreach (var resource in resources) {
 							ISkill skill;
 							// Resources in the group that are not the equivalent resource of a
@@ -127,18 +127,18 @@ namespace ZalriTra.Kamui.Sayaka {
 							if (skillDictionary.TryGetValue(resource, out skill)) {
 								var alternatives = skill.Alternatives
 									.Select(alt => alt.Resource);
-								if (alterenativeResources == null) {
-									alterenativeResources = alternatives;
+								if (alternativeResources == null) {
+									alternativeResources = alternatives;
 								}
 								else {
-									alterenativeResources = alterenativeResources.Intersect(alternatives);
+									alternativeResources = alternativeResources.Intersect(alternatives);
 								}
 							}
 						}
 						alternateGroupCriteriaDictionary.Add(
 							alternateGroup.Key,
 							new AlternativeGroupCriteria(
-								(alterenativeResources ?? Enumerable.Empty<IResource>()).Select<IResource, Resource>(res => resourceChainDictionary[res]).ToList()));
+								(alternativeResources ?? Enumerable.Empty<IResource>()).Select<IResource, Resource>(res => resourceChainDictionary[res]).ToList()));
 					}
 					return alternateGroupCriteriaDictionary;
 				}
@@ -187,11 +187,8 @@ namespace ZalriTra.Kamui.Sayaka {
 			}
 
 			foreach (var constraint in ConstraintChains.Where(con => !string.IsNullOrEmpty(con.FixedIntervalId)).OrderBy(cons => cons.FixedIntervalId)) {
-				var fixedIntervalPredecessors = constraint.BasePrecedingActivity; /*定義の確認用*/
-				var fixedIntervalSuccessors = constraint.BaseSucceedingActivity; /*定義の確認用*/
-
-				fixedIntervalPredecessors.TrySetHead();
-				fixedIntervalSuccessors.TrySetTail();
+				constraint.BasePrecedingActivity.TrySetHead();
+				constraint.BaseSucceedingActivity.TrySetTail();
 			}
 			// 固定間隔先頭Activityに後続CosntraintChainのCompulsory等が入るため、GroupPosition設定を分ける
 
@@ -208,18 +205,18 @@ namespace ZalriTra.Kamui.Sayaka {
 			// Start-side targets, priority, start limit and bottleneck flag come from the head;
 			// finish-side values come from the tail.
 			foreach (var activity in ActivityChains.Where(act => !string.IsNullOrEmpty(act.FixedIntervalId)).OrderBy(act => act.FixedIntervalId)) {
-				FixedIntervalGroup par;
-				if (groupDictionary.TryGetValue(activity.FixedIntervalId, out par)) {
+				FixedIntervalGroup group;
+				if (groupDictionary.TryGetValue(activity.FixedIntervalId, out group)) {
 					if (activity.GroupPosition == PositionInGroup.Head) {
-						par.CompulsoryStart = activity.CompulsoryStart;
-						par.TargetStartEarly = activity.TargetStartEarly;
-						par.Priority = activity.Priority;
-						par.StartLimit = activity.StartLimit;
-						par.IsBottleneck = activity.IsBottleneck;
+						group.CompulsoryStart = activity.CompulsoryStart;
+						group.TargetStartEarly = activity.TargetStartEarly;
+						group.Priority = activity.Priority;
+						group.StartLimit = activity.StartLimit;
+						group.IsBottleneck = activity.IsBottleneck;
 					}
 					else if (activity.GroupPosition == PositionInGroup.Tail) {
-						par.CompulsoryFinish = activity.CompulsoryFinish;
-						par.TargetFinishLate = activity.TargetFinishLate;
+						group.CompulsoryFinish = activity.CompulsoryFinish;
+						group.TargetFinishLate = activity.TargetFinishLate;
 					}
 				}
 			}
@@ -244,7 +241,7 @@ namespace ZalriTra.Kamui.Sayaka {
 					&& activity.GroupPosition == PositionInGroup.Head) {
 					// Offsets are computed from each head, so every member gets its position
 					// relative to the start of the group.
-					SucceesorConstraint(activity, TimeSpan.Zero, constraintPrecedingDictionary);
+					SuccessorConstraint(activity, TimeSpan.Zero, constraintPrecedingDictionary);
 				}
 			}
 
@@ -254,9 +251,9 @@ namespace ZalriTra.Kamui.Sayaka {
 			foreach (var lastActivity in ActivityChains.Where(act => act.GroupPosition == PositionInGroup.Tail)) {
 				FixedIntervalGroup group;
 				if (groupDictionary.TryGetValue(lastActivity.FixedIntervalId, out group)) {
-					var parActivity = new ActivityChain(lastActivity, group);
-					group.FixedIntervalActivity = parActivity;
-					addList.Add(parActivity);
+					var groupActivity = new ActivityChain(lastActivity, group);
+					group.FixedIntervalActivity = groupActivity;
+					addList.Add(groupActivity);
 
 					if (downstreamConstraintDictionary.TryGetValue(lastActivity, out var constraints)) {
 						foreach (var constraint in constraints) {
@@ -271,16 +268,16 @@ namespace ZalriTra.Kamui.Sayaka {
 			// Requirements of every original member are copied onto the group activity with their
 			// member context. Only the head's incoming constraints are copied, so the group is
 			// entered once.
-			foreach (ActivityChain firstActivity in ActivityChains.Where(act => act.ConvertFlag == ConvertFlag.Original)) {
+			foreach (ActivityChain originalActivity in ActivityChains.Where(act => act.ConvertFlag == ConvertFlag.Original)) {
 				FixedIntervalGroup group;
-				if (groupDictionary.TryGetValue(firstActivity.FixedIntervalId, out group)) {
-					foreach (RequirementChain requirement in firstActivity.Requirements) {
+				if (groupDictionary.TryGetValue(originalActivity.FixedIntervalId, out group)) {
+					foreach (RequirementChain requirement in originalActivity.Requirements) {
 						group.FixedIntervalActivity.AddRequirement(
-							new ActivityRequirementChain(group, firstActivity, requirement));
+							new ActivityRequirementChain(group, originalActivity, requirement));
 					}
 					// Requiremetsだけ付け替える→Original生存
 					// Constraint、Activityは複製『し』、追加
-					if (firstActivity.GroupPosition == PositionInGroup.Head && upstreamConstraintDictionary.TryGetValue(firstActivity, out var constraints)) {
+					if (originalActivity.GroupPosition == PositionInGroup.Head && upstreamConstraintDictionary.TryGetValue(originalActivity, out var constraints)) {
 						foreach (var constraint in constraints) {
 							addConstraintList.Add(new ConstraintChain(constraint, group, false));
 						}
@@ -384,21 +381,21 @@ namespace ZalriTra.Kamui.Sayaka {
 		/// offset from the group start. For example, a head of 2h, a lag of 1h and a next activity
 		/// of 3h give offsets 0h, 2h and 3h, and 6h is passed onward.
 		/// </summary>
-		private void SucceesorConstraint(ActivityChain activityChain, TimeSpan leadTime,
-			IDictionary<ActivityChain, ConstraintChain> panDict) {
+		private void SuccessorConstraint(ActivityChain activityChain, TimeSpan leadTime,
+			IDictionary<ActivityChain, ConstraintChain> constraintPrecedingDictionary) {
 			if (activityChain.ConvertFlag == ConvertFlag.Original) {
 				activityChain.FixedIntervalDuration = leadTime;
 				leadTime += activityChain.Duration;
 			}
 
 			ConstraintChain constraint;
-			if (panDict.TryGetValue(activityChain, out constraint)
+			if (constraintPrecedingDictionary.TryGetValue(activityChain, out constraint)
 				&& constraint.PrecedingActivity == activityChain
 				&& constraint.ConvertFlag == ConvertFlag.Original
 				&& constraint.FixedIntervalId != null && constraint.FixedIntervalId != "") {
 				constraint.FixedIntervalDuration = leadTime;
 				leadTime += constraint.Duration;
-				SucceesorConstraint(constraint.BaseSucceedingActivity, leadTime, panDict);
+				SuccessorConstraint(constraint.BaseSucceedingActivity, leadTime, constraintPrecedingDictionary);
 			}
 		}
 
@@ -420,13 +417,13 @@ namespace ZalriTra.Kamui.Sayaka {
 
 				var succeedingConstraintGroup = ConstraintChains.ToLookup(con => con.PrecedingActivity)
 					.ToDictionary(grp => grp.Key);
-				var preceddingConstraintGroup = ConstraintChains.ToLookup(con => con.SucceedingActivity)
+				var precedingConstraintGroup = ConstraintChains.ToLookup(con => con.SucceedingActivity)
 					.ToDictionary(grp => grp.Key);
 				// Bottleneck activities push forward scheduling to their successors and backward
 				// scheduling to their predecessors.
-				foreach (var actvity in ActivityChains.Where(act => act.IsBottleneck)) {
-					actvity.SetForwardToSucceeders(succeedingConstraintGroup, limitPattern);
-					actvity.SetBackwardToPreceders(preceddingConstraintGroup, limitPattern);
+				foreach (var activity in ActivityChains.Where(act => act.IsBottleneck)) {
+					activity.SetForwardToSucceeders(succeedingConstraintGroup, limitPattern);
+					activity.SetBackwardToPreceders(precedingConstraintGroup, limitPattern);
 				}
 			}
 			return;
@@ -441,8 +438,7 @@ namespace ZalriTra.Kamui.Sayaka {
 
 			// Constraints are repointed once more at the exact instances handed to SetActivities,
 			// so the engine sees matching references.
-			var constraintGroupDictionary = ConstraintChains.Where(constraint => constraint.FixedIntervalId != null
-				&& constraint.FixedIntervalId != null).ToLookup(constraint => constraint.FixedIntervalId)
+			var constraintGroupDictionary = ConstraintChains.Where(constraint => constraint.FixedIntervalId != null).ToLookup(constraint => constraint.FixedIntervalId)
 				.ToDictionary(group => group.Key);
 			foreach (ActivityChain activityAndGroup in activityAndGroupList) {
 				var fixedIntervalGroupId = activityAndGroup.FixedIntervalId;
@@ -461,8 +457,8 @@ namespace ZalriTra.Kamui.Sayaka {
 			}
 			scheduler.SetConstraints(new List<Constraint>(ConstraintChains.Where(con => con.ConvertFlag == ConvertFlag.NonConvert || con.ConvertFlag == ConvertFlag.Converted)));
 			scheduler.SetSkills(new List<Skill>(SkillChains));
-			if (scheduler is KamuiSetupScheduler) {
-				(scheduler as KamuiSetupScheduler).SetSetupManager(BuildSetupManager());
+			if (scheduler is KamuiSetupScheduler setupScheduler) {
+				setupScheduler.SetSetupManager(BuildSetupManager());
 			}
 		}
 		private KamuiSetupManager BuildSetupManager() {
@@ -476,9 +472,9 @@ namespace ZalriTra.Kamui.Sayaka {
 			});
 		}
 
-		private void SetAnalyzeResultsToActivities(IEnumerable<AnalyzedActivity> analayzedActivities) {
+		private void SetAnalyzeResultsToActivities(IEnumerable<AnalyzedActivity> analyzedActivities) {
 			// ToDictionary throws if two analyzed activities share a BaseActivity.
-			var analyzedDictionary = analayzedActivities.ToDictionary(act => act.BaseActivity);
+			var analyzedDictionary = analyzedActivities.ToDictionary(act => act.BaseActivity);
 			foreach (var activity in ActivityChains.Where(act =>
 				act.ConvertFlag == ConvertFlag.Converted || act.ConvertFlag == ConvertFlag.NonConvert)) {
 				activity.ActivityResult = new StraightActivityResult();
@@ -499,9 +495,9 @@ namespace ZalriTra.Kamui.Sayaka {
 			}
 		}
 
-		private ResultCode SetAnalyzeResultsToConstraints(IEnumerable<AnalyzedConstraint> analysedConstraints) {
+		private ResultCode SetAnalyzeResultsToConstraints(IEnumerable<AnalyzedConstraint> analyzedConstraints) {
 			var anyDanglingProhibition = false;
-			var analyzedDictionary = analysedConstraints.ToDictionary(cons => cons.BaseConstraint);
+			var analyzedDictionary = analyzedConstraints.ToDictionary(cons => cons.BaseConstraint);
 			foreach (var constraint in ConstraintChains.Where(con => con.BaseConstraint != null)) {
 				AnalyzedConstraint analyzed;
 				if (analyzedDictionary.TryGetValue(constraint, out analyzed)) {
@@ -543,9 +539,9 @@ namespace ZalriTra.Kamui.Sayaka {
 			CalendarDictionary = ResourceChains.Where(res => res.ResType == ResourceType.ResourceCalendar && res.Calendar != null).ToDictionary(res => res.Calendar);
 			ActivityChains = ActivityChain.GetActivityChains(Activities, CalendarDictionary, ResourceChains,
 				SchedulingSpan.TimeRange, limitPattern, alternativeMethod, scheduleDirection, ContinuousCalendar);
-			var kamuiDictionary = ActivityChains.ToDictionary(act => act.BaseActivity);
-			ConstraintChains = ConstraintChain.GetConstraintChains(Constraints, kamuiDictionary, CalendarDictionary);
-			ActivityRequirementChain.SetActivityRequirementChainsToActivityChains(ActivityRequirements, kamuiDictionary,
+			var activityDictionary = ActivityChains.ToDictionary(act => act.BaseActivity);
+			ConstraintChains = ConstraintChain.GetConstraintChains(Constraints, activityDictionary, CalendarDictionary);
+			ActivityRequirementChain.SetActivityRequirementChainsToActivityChains(ActivityRequirements, activityDictionary,
 				resourceChainDictionary);
 			ActivityChain.CheckCompulsoryDateErrors(ActivityChains);
 		}
@@ -562,18 +558,18 @@ namespace ZalriTra.Kamui.Sayaka {
 						// A constraint whose Duration exceeds its own MaxDuration rejects the run
 						// before any engine is built.
 						return con.MaxDuration is TimeSpan max && duration > max;
-					}); ;
+					});
 					if (maxConstraints.Any()) {
 						throw new MaximumConstraintDurationException(maxConstraints);
 					}
-				};
+				}
 
 				//断裂の警告を返す
 				if (Constraints.Any(con => con.ConstraintResult.Status == ConstraintStatus.DanglingProhibition)) {
 					//警告有りコードを返す
 					res |= ResultCode.DanglingWarningError;
 				}
-			};
+			}
 
 			// Warns when a non-calendar resource has neither availabilities nor a calendar to
 			// derive workability from.
