@@ -170,27 +170,27 @@ namespace ZalriTra.Kamui.Sayaka
         /// and bottleneck come from the group. The source links back to it through
         /// ConvertedActivity.
         /// </summary>
-        internal ActivityChain(ActivityChain activity, FixedIntervalGroup fixedIntervalIDInformation)
+        internal ActivityChain(ActivityChain activity, FixedIntervalGroup fixedIntervalGroup)
             : base(activity.FixedIntervalDuration + activity.Duration)
         {
             this.Calendar = activity.Calendar;
 
             this.Direction = activity.Direction;
 
-            this.CompulsoryStart = fixedIntervalIDInformation.CompulsoryStart;
-            this.CompulsoryFinish = fixedIntervalIDInformation.CompulsoryFinish;
-            this.TargetStartEarly = fixedIntervalIDInformation.TargetStartEarly;
-            this.TargetFinishLate = fixedIntervalIDInformation.TargetFinishLate;
+            this.CompulsoryStart = fixedIntervalGroup.CompulsoryStart;
+            this.CompulsoryFinish = fixedIntervalGroup.CompulsoryFinish;
+            this.TargetStartEarly = fixedIntervalGroup.TargetStartEarly;
+            this.TargetFinishLate = fixedIntervalGroup.TargetFinishLate;
             this.LimitType = activity.LimitType;
             this.OverloadPlacement = activity.OverloadPlacement;
             this.AlternativePattern = activity.AlternativePattern;
 
             this.FixedIntervalId = activity.FixedIntervalId;
 
-            this.Priority = fixedIntervalIDInformation.Priority;
-            this.StartLimit = fixedIntervalIDInformation.StartLimit;
+            this.Priority = fixedIntervalGroup.Priority;
+            this.StartLimit = fixedIntervalGroup.StartLimit;
 
-            this.IsBottleneck = fixedIntervalIDInformation.IsBottleneck;
+            this.IsBottleneck = fixedIntervalGroup.IsBottleneck;
 
             this.ConvertFlag = ConvertFlag.Converted;
 
@@ -348,14 +348,14 @@ namespace ZalriTra.Kamui.Sayaka
         /// </summary>
         internal static void CheckCompulsoryDateErrors(IEnumerable<ActivityChain> activities)
         {
-            bool hasCompulsaryDateError = false;
+            bool hasCompulsoryDateError = false;
             foreach (var activity in activities.Where(act => act.CompulsoryStart.HasValue))
             {
                 if (activity.Requirements.Any(req => req.Resource.ResType == ResourceType.Calendar &&
                                                                 req.Resource.Workability.GetQty(activity.CompulsoryStart.Value) <= 0))
                 {
                     // 強制開始日がカレンダの稼働可能日以外
-                    hasCompulsaryDateError = true;
+                    hasCompulsoryDateError = true;
                     activity.SetCompulsoryDateError();
                 }
             }
@@ -375,12 +375,12 @@ namespace ZalriTra.Kamui.Sayaka
                 }))
                 {
                     // 強制完了日がカレンダの稼働可能日以外
-                    hasCompulsaryDateError = true;
+                    hasCompulsoryDateError = true;
                     activity.SetCompulsoryDateError();
                 }
             }
 
-            if (hasCompulsaryDateError)
+            if (hasCompulsoryDateError)
             {
                 // Only base items whose result was flagged above are reported.
                 throw new CompulsoryDateException(

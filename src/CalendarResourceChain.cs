@@ -19,7 +19,7 @@ namespace ZalriTra.Kamui.Sayaka
                 CalendarChecker.CheckCalendar(calendar);
                 foreach (var calendarItem in calendar.CalendarItems)
                 {
-                    DispatchCalenderItem(calendarItem, timeRange);
+                    DispatchCalendarItem(calendarItem, timeRange);
                 }
             }
         }
@@ -28,7 +28,7 @@ namespace ZalriTra.Kamui.Sayaka
         /// 日単位と時間単位の処理を分ける。
         /// 日単位の時は日付範囲に含まれるインデックスを全て取り、時間単位の時は時間帯も判定する。
         /// </summary>
-        private void DispatchCalenderItem(ICalendarItem calendarItem, TimeRange timeRange)
+        private void DispatchCalendarItem(ICalendarItem calendarItem, TimeRange timeRange)
         {
             // With a unit of a day or more, every day in the item's date range is closed, subject
             // to the weekday filter; the times of day are ignored.

@@ -30,20 +30,20 @@ namespace ZalriTra.Kamui.Sayaka
 
 
         /// <summary>
-        /// Redirects one end of a link to the group's chain. When isPredecedingGroup is true the
+        /// Redirects one end of a link to the group's chain. When isPrecedingGroup is true the
         /// group replaces the predecessor, otherwise it replaces the successor.
         /// </summary>
-        internal ConstraintChain(ConstraintChain source, FixedIntervalGroup fixedIntervalGroup, bool isPredecedingGroup)
-            : base(isPredecedingGroup ? fixedIntervalGroup.FixedIntervalActivity : source.PrecedingActivity,
-                  isPredecedingGroup ? source.SucceedingActivity : fixedIntervalGroup.FixedIntervalActivity)
+        internal ConstraintChain(ConstraintChain source, FixedIntervalGroup fixedIntervalGroup, bool isPrecedingGroup)
+            : base(isPrecedingGroup ? fixedIntervalGroup.FixedIntervalActivity : source.PrecedingActivity,
+                  isPrecedingGroup ? source.SucceedingActivity : fixedIntervalGroup.FixedIntervalActivity)
         {
             this.Calendar = source.Calendar;
             this.ConstraintType = source.ConstraintType;
             this.Duration = source.Duration;
             this.ConvertFlag = ConvertFlag.Converted;
             this.FixedIntervalId = fixedIntervalGroup.Id;
-            this.IsPrecedingGroup = isPredecedingGroup;
-            this.IsSucceedingGroup = !isPredecedingGroup;
+            this.IsPrecedingGroup = isPrecedingGroup;
+            this.IsSucceedingGroup = !isPrecedingGroup;
             this.BaseConstraint = source.BaseConstraint;
             this.Requirements = source.Requirements;
 
@@ -54,8 +54,8 @@ namespace ZalriTra.Kamui.Sayaka
         /// A link calendar must exist in the dictionary, or this throws. Without a calendar the
         /// link has no requirements.
         /// </summary>
-        private ConstraintChain(Models.IConstraint source, Activity predecesor, Activity successor, IDictionary<ICalendar, ResourceChain> calendarDictionary)
-            : base(predecesor, successor)
+        private ConstraintChain(Models.IConstraint source, Activity predecessor, Activity successor, IDictionary<ICalendar, ResourceChain> calendarDictionary)
+            : base(predecessor, successor)
         {
             this.BaseConstraint = source;
             this.Duration = source.Duration;
@@ -134,11 +134,11 @@ namespace ZalriTra.Kamui.Sayaka
         /// </summary>
         private static ConstraintChain GetConstraintChain(Models.IConstraint constraint, IDictionary<Models.IActivity, ActivityChain> activityDictionary, IDictionary<ICalendar,ResourceChain> calendarDictionary)
         {
-            ActivityChain predecesor = null;
+            ActivityChain predecessor = null;
             ActivityChain successor = null;
 
             if(constraint.PrecedingActivity == null ||
-                !activityDictionary.TryGetValue(constraint.PrecedingActivity, out predecesor) ||
+                !activityDictionary.TryGetValue(constraint.PrecedingActivity, out predecessor) ||
                 constraint.SucceedingActivity == null ||
                 !activityDictionary.TryGetValue(constraint.SucceedingActivity, out successor))
             {
@@ -146,7 +146,7 @@ namespace ZalriTra.Kamui.Sayaka
                 return null;
             }
 
-            return new ConstraintChain(constraint, predecesor, successor, calendarDictionary);
+            return new ConstraintChain(constraint, predecessor, successor, calendarDictionary);
         }
 
         /// <summary>

@@ -67,31 +67,31 @@ namespace ZalriTra.Kamui.Sayaka.Exceptions
         /// <exception cref="UnknownSayakaApplicationException">端折る例外対応していない場合にスローされる</exception>
         internal static void HandleKamuiException(KamuiException kamuiException, IEnumerable<ActivityChain> activityChains, IEnumerable<ResourceChain> resourceChains)
         {
-            if (kamuiException is MultipleWorkContentsRequirementsException e)
+            if (kamuiException is MultipleWorkContentsRequirementsException multipleWorkContentsException)
             {
                 // Finds the chain the engine reported with == and passes its BaseActivity, so the
                 // caller sees its own activity; the engine exception becomes the inner exception.
-                throw new MultipleWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
+                throw new MultipleWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == multipleWorkContentsException.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
-            else if (kamuiException is SkillMasterNotFoundException e1)
+            else if (kamuiException is SkillMasterNotFoundException skillMasterException)
             {
                 // The skill-master error needs both the activity and the resource, each looked up
                 // in its own chain list.
-                var activityChain = activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e1.Activity);
-                var resourceChain = resourceChains.FirstOrDefault(sayakaResource => sayakaResource == e1.Requirement.Resource);
+                var activityChain = activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == skillMasterException.Activity);
+                var resourceChain = resourceChains.FirstOrDefault(sayakaResource => sayakaResource == skillMasterException.Requirement.Resource);
                 throw new SkillMasterNotExistsException(activityChain?.BaseActivity, resourceChain?.BaseResource, kamuiException.Message, kamuiException);
             }
-            else if (kamuiException is SkillAndWorkContentsRequirementsException e2)
+            else if (kamuiException is SkillAndWorkContentsRequirementsException skillAndWorkContentsException)
             {
-                throw new SkillAndWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e2.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
+                throw new SkillAndWorkContentsRequirementsFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == skillAndWorkContentsException.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
-            else if (kamuiException is WorkContentsAndTotalRequirementException e3)
+            else if (kamuiException is WorkContentsAndTotalRequirementException workContentsAndTotalException)
             {
-                throw new WorkContentsAndTotalRequirementFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e3.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
+                throw new WorkContentsAndTotalRequirementFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == workContentsAndTotalException.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
-            else if (kamuiException is WorkContentsAndSplitException e4)
+            else if (kamuiException is WorkContentsAndSplitException workContentsAndSplitException)
             {
-                throw new WorkContentsAndSplitFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == e4.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
+                throw new WorkContentsAndSplitFoundException(activityChains.FirstOrDefault(sayakaActivity => sayakaActivity == workContentsAndSplitException.Activity)?.BaseActivity, kamuiException.Message, kamuiException);
             }
             else if(kamuiException is LicenseException)
             {

@@ -14,7 +14,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
     /// </summary>
     class SkillChain : ZalriTra.Kamui.Skill
     {
-        internal SkillChain(ZalriTra.Kamui.Resource equivarentResource, ICollection<ZalriTra.Kamui.AlternativeResource> alternativeResources, AlternativeMethod alternativeMethod) : base(equivarentResource, alternativeResources)
+        internal SkillChain(ZalriTra.Kamui.Resource equivalentResource, ICollection<ZalriTra.Kamui.AlternativeResource> alternativeResources, AlternativeMethod alternativeMethod) : base(equivalentResource, alternativeResources)
         {
             AlternativePattern = ConvertUtilities.ConvertSchedulePattern(alternativeMethod);
         }
@@ -23,10 +23,10 @@ namespace ZalriTra.Kamui.Sayaka.Models
         /// スキルの連鎖を取得する
         /// </summary>
         /// <param name="skill">Sayaka工程スキル</param>
-        /// <param name="resouceDictionary">Sayaka資源集合</param>
+        /// <param name="resourceDictionary">Sayaka資源集合</param>
         /// <param name="alternativeMethod">代替方法</param>
         /// <returns>スキルの連鎖</returns>
-        private static SkillChain GetSkillChain(ISkill skill, IDictionary<IResource, ResourceChain> resouceDictionary, AlternativeMethod alternativeMethod)
+        private static SkillChain GetSkillChain(ISkill skill, IDictionary<IResource, ResourceChain> resourceDictionary, AlternativeMethod alternativeMethod)
         {
             // Collects only alternatives whose resource appears in the dictionary; the rest are
             // skipped without error.
@@ -36,7 +36,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
             foreach (var alternative in skill.Alternatives)
             {
                 ResourceChain resourceChain;
-                if (resouceDictionary.TryGetValue(alternative.Resource, out resourceChain))
+                if (resourceDictionary.TryGetValue(alternative.Resource, out resourceChain))
                 {
                     // Each kept alternative carries its chain together with the source's priority
                     // and ratios.
@@ -45,16 +45,16 @@ namespace ZalriTra.Kamui.Sayaka.Models
             }
 
             // 代替方法があればそれを使う
-            if (skill is ISkillWithAlternativeMethod sword)
+            if (skill is ISkillWithAlternativeMethod skillWithAlternativeMethod)
             {
-                alternativeMethod = sword.AlternativeMethod;
+                alternativeMethod = skillWithAlternativeMethod.AlternativeMethod;
             }
 
             // スキルの連鎖を求める
             ResourceChain equivalentResource;
             // Returns null when the equivalent resource has no chain, even if alternatives were
             // found.
-            if (resouceDictionary.TryGetValue(skill.EquivalentResource, out equivalentResource))
+            if (resourceDictionary.TryGetValue(skill.EquivalentResource, out equivalentResource))
             {
                 return new SkillChain(equivalentResource, alternativeResources, alternativeMethod);
             }
@@ -62,14 +62,14 @@ namespace ZalriTra.Kamui.Sayaka.Models
             return null;
         }
 
-        internal static IList<SkillChain> GetSkillChains(IEnumerable<ISkill> skills, IDictionary<IResource, ResourceChain> resouceDictionary, AlternativeMethod alternativeMethod)
+        internal static IList<SkillChain> GetSkillChains(IEnumerable<ISkill> skills, IDictionary<IResource, ResourceChain> resourceDictionary, AlternativeMethod alternativeMethod)
         {
             // A null skill sequence gives an empty list rather than null.
             if (skills == null) { return new List<SkillChain>(); }
             // The list is built once here, so the dictionary lookups run immediately and skills
             // without a chain are filtered out.
             return new List<SkillChain>(skills.Select(skl => {
-                return GetSkillChain(skl, resouceDictionary, alternativeMethod);
+                return GetSkillChain(skl, resourceDictionary, alternativeMethod);
             }).Where(skl => (skl != null)));
         }
     }

@@ -105,13 +105,13 @@ namespace ZalriTra.Kamui.Sayaka.Models
 
             this.status = scheduledActivity.Status;
 
-            var kamuiScheduledRequirments = scheduledActivity.Requirements;
+            var kamuiScheduledRequirements = scheduledActivity.Requirements;
 
             //技能マスタ不明を含んでいると(コンストレイントのみで)所要時間算出成功してもnullになる
-            if (kamuiScheduledRequirments != null)
+            if (kamuiScheduledRequirements != null)
             {
                 //キャパシティ管理(1)では各種経過情報は返さない（キャパシティ管理(2)との仕様のいちをあわせるため）
-                var result = kamuiScheduledRequirments.Where(req => req.Resource.ResType != ZalriTra.Kamui.ResourceType.CapacityManagement1).Select(req => new ScheduledRequirement(req, ((ResourceChain)req.Resource).BaseResource));
+                var result = kamuiScheduledRequirements.Where(req => req.Resource.ResType != ZalriTra.Kamui.ResourceType.CapacityManagement1).Select(req => new ScheduledRequirement(req, ((ResourceChain)req.Resource).BaseResource));
                 // Capacity management (1) requirements are dropped, and each remaining requirement
                 // is paired with its chain's BaseResource, so the cast assumes every requirement
                 // resource is a ResourceChain; the list is built once here rather than on each

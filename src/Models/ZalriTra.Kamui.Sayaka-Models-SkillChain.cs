@@ -8,8 +8,8 @@ namespace ZalriTra.Kamui.Sayaka.Models
 
 	internal class SkillChain : Skill
     {
-        internal SkillChain(Resource equivarentResource, ICollection<AlternativeResource> alternativeResources, AlternativeMethod alternativeMethod)
-            : base(equivarentResource, alternativeResources)
+        internal SkillChain(Resource equivalentResource, ICollection<AlternativeResource> alternativeResources, AlternativeMethod alternativeMethod)
+            : base(equivalentResource, alternativeResources)
         {
             AlternativePattern = ConvertUtilities.ConvertSchedulePattern(alternativeMethod);
         }
@@ -18,13 +18,13 @@ namespace ZalriTra.Kamui.Sayaka.Models
         /// Alternatives whose resources are not in the dictionary are dropped without notice. If
         /// the equivalent resource is not there, the whole skill becomes null.
         /// </summary>
-        private static SkillChain GetSkillChain(ISkill skill, IDictionary<IResource, ResourceChain> resouceDictionary, AlternativeMethod alternativeMethod)
+        private static SkillChain GetSkillChain(ISkill skill, IDictionary<IResource, ResourceChain> resourceDictionary, AlternativeMethod alternativeMethod)
         {
             var alternatives = new List<AlternativeResource>();
             foreach (var alt in skill.Alternatives)
             {
                 ResourceChain chainedResource;
-                if (resouceDictionary.TryGetValue(alt.Resource, out chainedResource))
+                if (resourceDictionary.TryGetValue(alt.Resource, out chainedResource))
                 {
                     alternatives.Add(new AlternativeResourceChain(chainedResource, alt));
                 }
@@ -37,7 +37,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
             }
 
             ResourceChain equivRes;
-            if (resouceDictionary.TryGetValue(skill.EquivalentResource, out equivRes))
+            if (resourceDictionary.TryGetValue(skill.EquivalentResource, out equivRes))
             {
                 return new SkillChain(equivRes, alternatives, alternativeMethod);
             }
@@ -50,7 +50,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
         /// </summary>
         internal static IList<SkillChain> GetSkillChains(
             IEnumerable<ISkill> skills,
-            IDictionary<IResource, ResourceChain> resouceDictionary,
+            IDictionary<IResource, ResourceChain> resourceDictionary,
             AlternativeMethod alternativeMethod)
         {
             if (skills == null)
@@ -59,7 +59,7 @@ namespace ZalriTra.Kamui.Sayaka.Models
             }
 
             return new List<SkillChain>(skills
-                                            .Select(skl => GetSkillChain(skl, resouceDictionary, alternativeMethod))
+                                            .Select(skl => GetSkillChain(skl, resourceDictionary, alternativeMethod))
                                             .Where(skl => skl != null));
         }
     }

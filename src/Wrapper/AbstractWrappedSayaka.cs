@@ -373,8 +373,8 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
                         resourceList.TryGetValue(cr.Resource, out resource);
                     }
 
-                    var serializablejConstraintRequirement = new SerializableConstraintRequirement(cr, constraint, resource);
-                    constraintRequirementList.Add(serializablejConstraintRequirement);
+                    var serializableConstraintRequirement = new SerializableConstraintRequirement(cr, constraint, resource);
+                    constraintRequirementList.Add(serializableConstraintRequirement);
                 }
             }
             serializableObject.SerializableConstraintRequirements = constraintRequirementList;
