@@ -61,9 +61,8 @@ namespace ZalriTra.Kamui.Sayaka
 
             // Split and elapse limits are copied only for IWCSActivity items. For other items they
             // stay at their defaults.
-            if(activity is IWCSActivity)
+            if(activity is IWCSActivity wcsActivity)
             {
-                IWCSActivity wcsActivity = activity as IWCSActivity;
                 this.MaximumSplits = wcsActivity.MaximumSplits;
                 this.MaximumElapse = wcsActivity.MaximumElapse;
                 this.ShortestSplits = wcsActivity.ShortestSplits;
@@ -98,11 +97,11 @@ namespace ZalriTra.Kamui.Sayaka
                 // Fixed start times apply only when the time unit is under one day and the item
                 // lists at least one start.
                 if (timeRange.TimeUnit.TotalDays < 1
-                    && activity is IFixedStartableActivity
-                    && ((IFixedStartableActivity)activity).FixedStarts != null
-                    && ((IFixedStartableActivity)activity).FixedStarts.Any())
+                    && activity is IFixedStartableActivity fixedStartableActivity
+                    && fixedStartableActivity.FixedStarts != null
+                    && fixedStartableActivity.FixedStarts.Any())
                 {
-                    FixedTimes fStarts = new FixedTimes(((IFixedStartableActivity)activity).FixedStarts);
+                    FixedTimes fStarts = new FixedTimes(fixedStartableActivity.FixedStarts);
 
                     // Items with equal fixed start sets share one resource chain. The shared
                     // dictionary is filled here, and its values are later added to the resource

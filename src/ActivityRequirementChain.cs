@@ -97,8 +97,8 @@ namespace ZalriTra.Kamui.Sayaka
                         alternativeGroupDictionary.TryGetValue(req.AlternateGroup, out alternativeGroup);
                     }
 
-                    ActivityRequirementChain newReq = (req is IWCSActivityRequirement)
-                        ? new ActivityRequirementChain(resource, (IWCSActivityRequirement)req, ConvertFlag.NonConvert, alternativeGroup)
+                    ActivityRequirementChain newReq = (req is IWCSActivityRequirement wcsRequirement)
+                        ? new ActivityRequirementChain(resource, wcsRequirement, ConvertFlag.NonConvert, alternativeGroup)
                         : new ActivityRequirementChain(resource, req, ConvertFlag.NonConvert, alternativeGroup);
                     
                     activity.Requirements.Add(newReq);

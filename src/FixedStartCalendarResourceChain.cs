@@ -29,9 +29,9 @@ namespace ZalriTra.Kamui.Sayaka
         {
             // Equal when both have the same count and no element of the other is missing from this
             // set.
-            return obj is FixedTimes &&
-                ((FixedTimes)obj).Elements.Count() == Elements.Count() &&
-                !((FixedTimes)obj).Elements.Except(Elements).Any();
+            return obj is FixedTimes other &&
+                other.Elements.Count() == Elements.Count() &&
+                !other.Elements.Except(Elements).Any();
         }
     }
 
@@ -69,7 +69,7 @@ namespace ZalriTra.Kamui.Sayaka
         {
             // Equality depends only on FixedTimes, so chains over different time ranges with the
             // same times are equal.
-            return obj is FixedStartCalendarResourceChain && ((FixedStartCalendarResourceChain)obj).FixedTimes.Equals(this.FixedTimes);
+            return obj is FixedStartCalendarResourceChain other && other.FixedTimes.Equals(this.FixedTimes);
         }
     }
 }

@@ -75,15 +75,13 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
 
             // The two checks run independently, so an activity implementing both interfaces gets
             // both groups of fields.
-            if (source is IFixedStartableActivity)
+            if (source is IFixedStartableActivity fixedStartable)
             {
-                var fixedStartable = (IFixedStartableActivity)source;
                 FixedStarts = fixedStartable.FixedStarts?.ToList();
             }
 
-            if (source is IWCSActivity)
+            if (source is IWCSActivity wcsActivity)
             {
-                var wcsActivity = (IWCSActivity)source;
                 MaximumSplits = wcsActivity.MaximumSplits;
                 MaximumElapse = wcsActivity.MaximumElapse;
                 ShortestSplits = wcsActivity.ShortestSplits;

@@ -46,9 +46,8 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
             IsBreakable = source.IsBreakable;
             AlternateGroup = source.AlternateGroup?.ToString();
 
-            if (source is IWCSActivityRequirement)
+            if (source is IWCSActivityRequirement wcsRequirement)
             {
-                var wcsRequirement = (IWCSActivityRequirement)source;
                 MaximumQuantity = wcsRequirement.MaximumQuantity;
                 MinimumQuantity = wcsRequirement.MinimumQuantity;
                 ProfileLimit = wcsRequirement.ProfileLimit;
