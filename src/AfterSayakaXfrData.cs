@@ -102,10 +102,7 @@ namespace ZalriTra.Kamui.Sayaka
         internal string FixedIntervalGrpSF;
         internal TimeSpan? FixedIntervalDuration;
         internal ConvertFlag ConvertFlag;
-        /// <summary>
-        /// Field name is spelled as it stands; renaming it touches every reference.
-        /// </summary>
-        internal FixedIntervalIDDate FixInervalIDDate;
+        internal FixedIntervalIDDate FixedIntervalIDDate;
         internal SayakaActivity AfterConvertActivity;
         internal bool IsBottleneckDirection;
     }

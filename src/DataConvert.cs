@@ -81,10 +81,10 @@ namespace ZalriTra.Kamui.Sayaka
 			}
 
 			//スケジューリング開始予定の変換
-			ConvertStartRequirement sw = new ConvertStartRequirement();
+			ConvertStartRequirement convStartReq = new ConvertStartRequirement();
 			// This result is overwritten by the calendar step, so a start-requirement code only
 			// survives through its own side effects.
-			ErrCode = sw.ConvStartReq(scheduler.TimeRange.TimeUnit, this);
+			ErrCode = convStartReq.ConvStartReq(scheduler.TimeRange.TimeUnit, this);
 
 			// カレンダ変換
 			CalendarToResource calres = new CalendarToResource();

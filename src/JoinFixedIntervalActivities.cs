@@ -57,9 +57,9 @@ namespace ZalriTra.Kamui.Sayaka
             }
             foreach (var item in dataConvert.ListFrConDt)
             {
-                foreach (var ChirdItem in q1)
+                foreach (var ChildItem in q1)
                 {
-                    if (item.FixedIntervalNo == ChirdItem.Key)
+                    if (item.FixedIntervalNo == ChildItem.Key)
                     {
                         item.ConvFlag = ConvFlag.OriginalData;
                     }

@@ -349,7 +349,7 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
             serialized.SerializableActivities = acts.Values.ToList();
 
             // A plain list is used because nothing later looks requirements up.
-            var acitvityRequirements = new List<SerializableActivityRequirement>();
+            var activityRequirements = new List<SerializableActivityRequirement>();
 
             if (InnerActivityRequirements != null)
             {
@@ -370,10 +370,10 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
                     }
 
                     SerializableActivityRequirement serializableActivityRequirement = new SerializableActivityRequirement(actReq, activity, resource);
-                    acitvityRequirements.Add(serializableActivityRequirement);
+                    activityRequirements.Add(serializableActivityRequirement);
                 }
             }
-            serialized.SerializableActivityRequirements = acitvityRequirements;
+            serialized.SerializableActivityRequirements = activityRequirements;
 
             // Kept in a dictionary because constraint requirements below resolve their owner from
             // it.
@@ -443,12 +443,12 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
             {
                 foreach (var skill in InnerSkills)
                 {
-                    SerializableResource equivalenResource = null;
+                    SerializableResource equivalentResource = null;
                     if (skill.EquivalentResource != null)
                     {
                         // An equivalent resource that is not in the resource list is recorded as
                         // null.
-                        resources.TryGetValue(skill.EquivalentResource, out equivalenResource);
+                        resources.TryGetValue(skill.EquivalentResource, out equivalentResource);
                     }
 
                     var alternatives = new List<SerializableAlternativeResource>();
@@ -466,7 +466,7 @@ namespace ZalriTra.Kamui.Sayaka.Wrapper
                         }
                     }
 
-                    skills.Add(new SerializableSkill(skill, equivalenResource,alternatives));
+                    skills.Add(new SerializableSkill(skill, equivalentResource,alternatives));
                 }
             }
             serialized.SerializableSkills = skills;
