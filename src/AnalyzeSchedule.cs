@@ -69,11 +69,6 @@ namespace ZalriTra.Kamui.Sayaka
 				return ConversionErrorCode.ConvErrCode.SchSpanError;
 			}
 
-			var Start = SchedulingSpan.Start;
-			var Finish = SchedulingSpan.Finish;
-			var TimeUnit = SchedulingSpan.TimeUnit;
-			var TimeNow = SchedulingSpan.TimeNow;
-			
 			// TimeNow must lie inside [Start, Finish], both ends included; otherwise the span is
 			// rejected before any conversion.
 			if (!(SchedulingSpan.Start <= SchedulingSpan.TimeNow && SchedulingSpan.TimeNow <= SchedulingSpan.Finish))
